@@ -1,0 +1,290 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.Events;
+using DG.Tweening;
+using InterfaceClass;
+using Algorithm;
+using System.Xml;
+
+/// <summary>
+/// Screen controller for the pyramid-bin volume calculator; items are indexed by position as built
+/// from the "Xmls/112" layout, so the index numbers used below must match that layout's order.
+/// </summary>
+public class GameManager112 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, ISaveCtrl, ICalculateCtrl, IExtendCtrl
+{
+    private GameItem[] items;
+    private PopContainerItem[] popItems;
+    private Text resultLb;
+
+    private string currentName;
+
+    private string m_typeStr;
+    private string m_spriteStr;
+    private SceneMode m_mode;
+    //定义计算算法类对象
+    private BasicClass computeClass;
+
+    /// <summary>
+    /// Backed by a static field shared with every other screen, so a value set here is seen by them
+    /// too.
+    /// </summary>
+    private XmlNode node
+    {
+        get { return GameManagerHelper.node; }
+        set { GameManagerHelper.node = value; }
+    }
+
+    private XmlAttributeCollection attributrs
+    {
+        get { return node.Attributes; }
+    }
+
+    public string typeStr
+    {
+        get { return m_typeStr; }
+        set { m_typeStr = value; }
+    }
+    public string spriteStr
+    {
+        get { return m_spriteStr; }
+        set { m_spriteStr = value; }
+    }
+
+    public SceneMode mode
+    {
+        get { return m_mode; }
+        set { m_mode = value; }
+    }
+    private void Start()
+    {
+        Umeng.Analytics.Event("角锥形料仓容积");
+        currentName = "112";
+
+        Transform maincontainer = GameObject.Find("Canvas/MainContainer").transform;
+        resultLb = maincontainer.Find("BottomContainer/Label1").GetComponent<Text>();
+
+        // Must run before loadFile, which writes into items by index.
+        items = GameSceneFactory.createGameScene("Xmls/" + currentName);
+
+        // An empty file name fills defaults from a fresh PyramidStorageBin; any other name is
+        // loaded from under persistentDataPath.
+        loadFile(SettingParas.fileName);
+
+        //题外单位选项格外处理
+        items[2].addListiner((value) => dropdowns1Changed(value));
+        popItems = PopContainerFactory.createPopItems("Xmls/" + currentName);
+        popItems[0].setElement(SettingParas.isShowUnit);
+        popItems[0].addListiner((value) => settingsToggles1Changed(value));
+        popItems[1].setElement(SettingParas.Decimal + string.Empty);
+        popItems[1].addListiner((value) => settingsInputEnded(value));
+    }
+    /// <summary>
+    /// In the expanded result view the back button only collapses the view; it leaves the scene
+    /// only from input mode.
+    /// </summary>
+    public void returnBtnClicked()
+    {
+        if (mode == SceneMode.InputData)
+        {
+            MainManager.nodeID = currentName;
+            SceneManager.LoadScene("MainScene");
+        }
+        else
+        {
+            // 收缩窗口
+            extendBtnClicked();
+        }
+    }
+    public void setInstructElements()
+    {
+    }
+    public void calculateBtnClicked()
+    {
+        string resultStr = string.Empty;
+        PyramidStorageBin pyramidStorageBin = new PyramidStorageBin();
+        // invertStrToDouble clears isDone on a bad value and never sets it back, so one alert
+        // covers every bad field.
+        bool isDone = true;//如果出现过一次错误值isDone将持续为false
+
+        pyramidStorageBin.A = StaticFunctions.invertStrToDouble(items[0].value, ref isDone);
+        pyramidStorageBin.B = StaticFunctions.invertStrToDouble(items[1].value, ref isDone);
+        // Only the heights for the selected bin type are read; the hidden height fields keep their
+        // text but are ignored.
+        if (items[2].selectedIndex == 0)
+        {
+            pyramidStorageBin.type = Algorithm.PyramidStorageBin.PyramidStorageBinType.General;
+            pyramidStorageBin.H = StaticFunctions.invertStrToDouble(items[3].value, ref isDone);
+        }
+        else
+        {
+            pyramidStorageBin.type = Algorithm.PyramidStorageBin.PyramidStorageBinType.Mix;
+            pyramidStorageBin.H1 = StaticFunctions.invertStrToDouble(items[4].value, ref isDone);
+            pyramidStorageBin.H2 = StaticFunctions.invertStrToDouble(items[5].value, ref isDone);
+        }
+        pyramidStorageBin.Aa = StaticFunctions.invertStrToDouble(items[6].value, ref isDone);
+        pyramidStorageBin.Bb = StaticFunctions.invertStrToDouble(items[7].value, ref isDone);
+        pyramidStorageBin.K = StaticFunctions.invertStrToDouble(items[8].value, ref isDone);
+        if (!isDone)
+        {
+            AlertContainer alertObj = new AlertContainer("有数据格式错误\n自动处理为正常值", true);
+        }
+
+        // Kept in a field so extendBtnClicked can read the detailed output right after this call.
+        computeClass = pyramidStorageBin;
+        computeClass.calculation();//计算结果
+        resultStr = StaticFunctions.invertListStrsToStr(computeClass.simpleResultOutput());
+        // Clearing first makes DOText type the new result in over one second instead of tweening
+        // from the old text.
+        resultLb.text = string.Empty;
+        resultLb.DOText(resultStr.ToString(), 1);
+    }
+
+    public void extendBtnClicked()
+    {
+        Transform maincontainer = GameObject.Find("Canvas/MainContainer").transform;
+        InputField inputField = maincontainer.Find("ScrollRect2/Content/Input").GetComponent<InputField>();
+
+        GameObject inputContainer = maincontainer.Find("ScrollRect").gameObject;
+        GameObject display = maincontainer.Find("ScrollRect2").gameObject;
+        GameObject calculateBtn = maincontainer.Find("CalculateBtn").gameObject;
+        Image image = maincontainer.Find("BottomContainer/Button/Image").GetComponent<Image>();
+        // 伸缩
+        if (mode == SceneMode.InputData)
+        {
+            mode = SceneMode.BigResultOutput;
+            inputContainer.SetActive(false);
+            display.SetActive(true);
+            inputField.gameObject.SetActive(true);
+            image.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ShrinkBtnImage");
+            // 计算值
+            calculateBtnClicked();
+            inputField.text = StaticFunctions.invertListStrsToStr(computeClass.resultOutput());
+        }
+        else
+        {
+            mode = SceneMode.InputData;
+            inputContainer.SetActive(true);
+            display.SetActive(false);
+            inputField.gameObject.SetActive(false);
+            image.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ExtendBtnImage");
+            calculateBtnClicked();
+        }
+    }
+    private void dropdowns1Changed(int value)
+    {
+        // Index 0 shows the single height H (item 3); any other index shows the split heights H1
+        // and H2 (items 4 and 5).
+        if (value == 0)
+        {
+            items[3].setAvtive(true);
+            items[4].setAvtive(false);
+            items[5].setAvtive(false);
+        }
+        else
+        {
+            items[3].setAvtive(false);
+            items[4].setAvtive(true);
+            items[5].setAvtive(true);
+        }
+    }
+    private void settingsToggles1Changed(bool value)
+    {
+        SettingParas.isShowUnit = value;
+        foreach (var item in items)
+        {
+            item.setUnitLbActive(value);
+        }
+        AlertContainer alertObj = new AlertContainer("参数设置成功");
+    }
+    private void settingsInputEnded(string valueStr)
+    {
+        int temp = 0;
+        // Text that does not parse as an integer is ignored without an alert, and the setting
+        // stays unchanged.
+        if (int.TryParse(valueStr, out temp))
+        {
+            // Accepted range is 0 to 10 inclusive; out-of-range input restores the field to the
+            // current setting.
+            if (temp >= 0 && temp <= 10)
+            {
+                SettingParas.Decimal = temp;
+                AlertContainer alertObj = new AlertContainer("参数设置成功");
+            }
+            else
+            {
+                AlertContainer alertObj = new AlertContainer("小数位限制在0~10", true);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
+            }
+        }
+    }
+    public void saveFile(string fileName)
+    {
+        XmlDocument doc = new XmlDocument();
+        // FILETIME ticks make the file name unique per save, e.g. "112.<ticks>.xml", and the same
+        // value is stored as Date.
+        string timeStr = System.DateTime.Now.ToFileTime().ToString();
+        Debug.Log(Application.persistentDataPath);
+        string filePath = Application.persistentDataPath + "//" + currentName + "." + timeStr + ".xml";
+        XmlElement xmlElement = doc.CreateElement("SaveFile");
+        xmlElement.SetAttribute("FileName", fileName);
+        xmlElement.SetAttribute("Type", currentName);
+        xmlElement.SetAttribute("TypeStr", this.m_typeStr);
+        xmlElement.SetAttribute("SpriteStr", this.m_spriteStr);
+        xmlElement.SetAttribute("Date", timeStr);
+        doc.AppendChild(xmlElement);
+        // One Item element per GameItem in array order; loadFile restores by that same position.
+        foreach (var item in items)
+        {
+            XmlElement itemxml = doc.CreateElement("Item");
+            xmlElement.AppendChild(item.saveXmlElement(itemxml));
+        }
+        doc.Save(filePath);
+        AlertContainer alertObj = new AlertContainer("文件保存成功");
+    }
+    public void loadFile(string fileName)
+    {
+        // Compared with string.Empty, so a null name takes the load branch instead.
+        if(fileName == string.Empty)
+        {
+            //为空表示算法要求新建初始根文件
+            loadGameItemsInAlgorithm();
+        }
+        else
+        {
+            XmlDocument doc = new XmlDocument();
+            // No separator is added here, so fileName is expected to begin with one.
+            string filePath = Application.persistentDataPath + fileName;
+            doc.Load(filePath);
+            XmlNodeList xmlNodeList = doc.SelectSingleNode("SaveFile").ChildNodes;
+            int itemsLevel = xmlNodeList.Count;
+            // Loops over the saved node count, so a file with more Item nodes than items overruns
+            // the array.
+            for (int i = 0; i < itemsLevel; i++)
+            {
+                items[i].loadXmlNode(xmlNodeList[i]);
+            }
+            // Loaded values do not fire the dropdown listener, so field visibility is synced by
+            // hand here.
+            dropdowns1Changed(items[2].selectedIndex);
+            AlertContainer alertObj = new AlertContainer("文件已加载成功");
+        }
+    }
+    private void loadGameItemsInAlgorithm()
+    {
+        PyramidStorageBin pyramidStorageBin = new PyramidStorageBin();
+        items[0].value = pyramidStorageBin.A.ToString();
+        items[1].value = pyramidStorageBin.B.ToString();
+        items[2].selectedIndex = 0;
+        // Called directly because setting selectedIndex here is not relied on to fire the
+        // listener, which is attached later anyway.
+        dropdowns1Changed(0);
+        items[2].value = "一般料仓";
+        items[3].value = pyramidStorageBin.H.ToString();
+        items[4].value = pyramidStorageBin.H1.ToString();
+        items[5].value = pyramidStorageBin.H2.ToString();
+        items[6].value = pyramidStorageBin.Aa.ToString();
+        items[7].value = pyramidStorageBin.Bb.ToString();
+        items[8].value = pyramidStorageBin.K.ToString();
+    }
+}

@@ -1,0 +1,334 @@
+using UnityEngine;
+using System.Xml;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using InterfaceClass;
+using Algorithm;
+using DG.Tweening;
+
+/// <summary>
+/// Controller for the anchorage length screen. It is laid out like 631, but item 1 is the seismic
+/// type, 6 is epoxy, 7 is the deflected option, 8 is the small-cover switch and 9 is the cover c.
+/// </summary>
+public class GameManager632 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, ISetCtrl, ICalculateCtrl,IExtendCtrl{
+
+    //参数初始化
+    private XmlNode node
+    {
+        get { return GameManagerHelper.node; }
+        set { GameManagerHelper.node = value; }
+    }
+    private XmlAttributeCollection attributrs { get { return node.Attributes; } }
+    private InterfaceClass.GameItem[] items;
+    private InterfaceClass.PopContainerItem[] popItems;
+    private Text resultLb;//结果显示text
+    private string currentName;//当前计算式子名称
+
+    private string m_typeStr;
+    public string typeStr
+    {
+        get { return m_typeStr; }
+        set { m_typeStr = value; }
+    }
+    private string m_spriteStr;
+    public string spriteStr
+    {
+        get { return m_spriteStr; }
+        set { m_spriteStr = value; }
+    }
+
+    //是否扩展显示
+    private SceneMode m_mode;
+    public SceneMode mode
+    {
+        get { return m_mode; }
+        set { m_mode = value; }
+    }
+    //计算式子
+    private Algorithm.BasicClass computeClass;
+
+    //初始化
+    void Start() {
+        //友盟统计
+        Umeng.Analytics.Event("锚固长度");
+
+        //找到刚刚加载进来的GameScene   
+        currentName = "632";
+        string path = "Xmls/" + currentName;
+        Transform tf = GameObject.Find("Canvas/MainContainer").transform;
+        resultLb = tf.Find("BottomContainer/Label1").GetComponent<Text>();
+        items = GameSceneFactory.createGameScene(path);
+
+        items[3].setElementSpecialSize();
+        items[5].setElementSpecialSize();
+        // Loading happens before the listeners are attached, so loadFile calls the three
+        // visibility handlers itself.
+        loadFile(SettingParas.fileName);
+
+
+        items[2].addListiner((value) => { dropdowns2Changed(value); });
+        items[4].addListiner((value) => { dropdowns3Changed(value); });
+        // Dropdown 8 is the small-cover switch, and it shows or hides the c input (item 9).
+        items[8].addListiner((value) => { dropdowns6Changed(value); });
+
+        popItems = PopContainerFactory.createPopItems(path);
+        popItems[0].setElement(SettingParas.isShowUnit);
+        popItems[0].addListiner((value) => { settingsToggles1Changed(value); });
+        popItems[1].setElement(SettingParas.Decimal + string.Empty);
+        popItems[1].addListiner((value) => { settingsInputEnded(value); });
+    }
+
+
+    //引入接口的方法
+    #region
+    public void returnBtnClicked()
+    {
+        if (mode == SceneMode.InputData)
+        {
+            //返回主场景
+            MainManager.nodeID = currentName;
+            SceneManager.LoadScene("MainScene");
+        }
+        else
+            extendBtnClicked();
+    }
+
+    public void setInstructElements() { }
+    /// <summary>
+    /// Same flow as the basic screen, but only for paying users. Everyone else sees the purchase
+    /// window and nothing is recalculated.
+    /// </summary>
+    public void calculateBtnClicked()
+    {
+        if (!SettingParas.isSeniorAccount)
+        {
+            // A GameObject named GameManager with a PurchaseManager must exist in the scene.
+            GameObject.Find("GameManager").GetComponent<PurchaseManager>().createCalculatePurchaseWindow();
+            return;
+        }
+        string text = string.Empty;
+        //解析界面参数
+        ReinforementAnchorageLength computeForSetting = new ReinforementAnchorageLength();
+        //设置参数
+        bool isParsedOK = true;
+        computeForSetting.d = StaticFunctions.invertStrToDouble(items[0].value, ref isParsedOK);
+        // The seismic dropdown is cast directly, so its order must match EarthquakeType.
+        computeForSetting.earthquakeType = (EarthquakeType)items[1].selectedIndex;
+        computeForSetting.barType = (SteelBarType)items[2].selectedIndex;
+        if (computeForSetting.barType.ToString() == "UserDefine")
+            computeForSetting.fy = StaticFunctions.invertStrToDouble(items[3].value, ref isParsedOK);
+        // Index 14 is treated as user-defined concrete, and lower indices are cast in enum order.
+        if (items[4].selectedIndex == 14)
+            computeForSetting.concreteType = ConcreteType.UserDefine;
+        else
+            computeForSetting.concreteType = (ConcreteType)items[4].selectedIndex;
+        if (computeForSetting.concreteType.ToString() == "UserDefine")
+            computeForSetting.ft = StaticFunctions.invertStrToDouble(items[5].value, ref isParsedOK);
+        // In these yes/no dropdowns, index 0 means true.
+        if (items[6].selectedIndex == 0)
+            computeForSetting.isEpoxyResin = true;
+        else
+            computeForSetting.isEpoxyResin = false;
+        if (items[7].selectedIndex == 0)
+            computeForSetting.isDeflected = true;
+        else
+            computeForSetting.isDeflected = false;
+        // c is read only when the cover is marked small. Otherwise the algorithm keeps its
+        // default.
+        if (items[8].selectedIndex == 0)
+        {
+            computeForSetting.isCSmall = true;
+            computeForSetting.c = StaticFunctions.invertStrToDouble(items[9].value, ref isParsedOK);
+        }
+        else
+            computeForSetting.isCSmall = false;
+
+        //warning?
+        if (!isParsedOK)
+            new InterfaceClass.AlertContainer("有数据格式错误\n自动处理为正常值", true);
+
+        //计算
+        this.computeClass = computeForSetting;
+        computeClass.calculation();
+        //输出
+        text = StaticFunctions.invertListStrsToStr(computeClass.simpleResultOutput());
+
+        //textOnWindow
+        resultLb.text = string.Empty;
+        resultLb.DOText(text + string.Empty, 1);
+    }
+    public void extendBtnClicked()
+    {
+
+        Transform tf = GameObject.Find("Canvas/MainContainer").transform;
+        InputField detailInput;
+        GameObject scrollRect1, scrollRect2, button;
+        detailInput = tf.Find("ScrollRect2/Content/Input").GetComponent<InputField>();
+        scrollRect1 = tf.Find("ScrollRect").gameObject;
+        scrollRect2 = tf.Find("ScrollRect2").gameObject;
+        button = tf.Find("CalculateBtn").gameObject;
+        Image buttonImg = tf.Find("BottomContainer/Button/Image").GetComponent<Image>();
+        //开关
+
+        if (mode == SceneMode.InputData)
+        {
+            mode = SceneMode.BigResultOutput;
+            scrollRect1.SetActive(false);
+
+            scrollRect2.SetActive(true);
+            detailInput.gameObject.SetActive(true);
+
+            buttonImg.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ShrinkBtnImage");
+
+            //计算公式的界面
+            calculateBtnClicked();
+            detailInput.text = StaticFunctions.invertListStrsToStr(computeClass.resultOutput());
+
+        }
+        else
+        {
+            mode = SceneMode.InputData;
+            scrollRect1.SetActive(true);
+            scrollRect2.SetActive(false);
+            detailInput.gameObject.SetActive(false);
+            buttonImg.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ExtendBtnImage");
+
+            //计算公式的界面
+            calculateBtnClicked();
+        }
+    }
+    #endregion
+
+    //处理事件
+    #region
+    void dropdowns2Changed(int value)
+    {
+        if (value == 4)
+            items[3].setAvtive(true);
+        else
+            items[3].setAvtive(false);
+    }
+    void dropdowns3Changed(int value)
+    {
+        if (value == 14)
+            items[5].setAvtive(true);
+        else
+            items[5].setAvtive(false);
+    }
+    void dropdowns6Changed(int value)
+    {
+        // Index 0 (small cover) reveals the c field.
+        if (value == 0)
+            items[9].setAvtive(true);
+        else
+            items[9].setAvtive(false);
+    }
+    void settingsToggles1Changed(bool value)
+    {
+        SettingParas.isShowUnit = value;
+        foreach (InterfaceClass.GameItem item in items)
+            item.setUnitLbActive(value);
+        new InterfaceClass.AlertContainer("参数设置成功", false);
+    }
+    void settingsInputEnded(string valueStr)
+    {
+        int value = 0;
+        // Only whole numbers from 0 to 10 are stored as decimal places. Text that does not parse
+        // changes nothing.
+        if (int.TryParse(valueStr, out value))
+        {
+            if (value >= 0 && value <= 10)
+            {
+                SettingParas.Decimal = value;
+                new InterfaceClass.AlertContainer("参数设置成功", false);
+            }
+            else
+            {
+                new InterfaceClass.AlertContainer("小数位限制在0~10", true);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
+            }
+        }
+    }
+
+    //保存与持久化  没有对特殊项处理数据（比如输入空格了等等）
+    public void saveFile(string fileName)
+    {
+        XmlDocument xDoc = new XmlDocument();//创建一个xml文档
+        // The FileTime tick count makes each saved file name unique, for example 632.<ticks>.xml.
+        string date = System.DateTime.Now.ToFileTime().ToString();//注意是从1601年1月1日算起的。
+        Debug.Log(Application.persistentDataPath);
+        string filePath = Application.persistentDataPath + "//" + currentName + "." + date + ".xml";
+        //创建根节点
+        XmlElement rootElement = xDoc.CreateElement("SaveFile");
+        rootElement.SetAttribute("FileName", fileName);//存文件名字
+        rootElement.SetAttribute("Type", currentName);
+        rootElement.SetAttribute("TypeStr", m_typeStr);
+        rootElement.SetAttribute("SpriteStr", m_spriteStr);
+        rootElement.SetAttribute("Date", date);
+        xDoc.AppendChild(rootElement);
+
+        // Items are written in array order, and loadFile restores them by the same position.
+        foreach (InterfaceClass.GameItem item in items)
+        {
+            XmlElement element = xDoc.CreateElement("Item");
+            rootElement.AppendChild(item.saveXmlElement(element));
+        }
+        //保存
+        xDoc.Save(filePath);
+
+        new InterfaceClass.AlertContainer("文件保存成功", false);
+    }
+    public void loadFile(string fileName)
+    {
+        if (fileName == string.Empty)
+        {
+            loadGameItemsInAlgorithm();
+        }
+        else
+        {
+            XmlDocument xDoc = new XmlDocument();
+            // External entities and DTDs are not resolved during load.
+            xDoc.XmlResolver = null;
+            // fileName is joined to the data path without a separator.
+            string filePath = Application.persistentDataPath + fileName;
+            xDoc.Load(filePath);
+            //获取根节点
+            XmlNode rootNode = xDoc.SelectSingleNode("SaveFile");
+            //选择根节点下面所有结点
+            XmlNodeList xmlNodeList = rootNode.ChildNodes;
+
+            int count = xmlNodeList.Count;
+            // Children are mapped to items by index, so the saved order must match the layout
+            // order.
+            for (int i = 0; i < count; i++)
+            {
+                items[i].loadXmlNode(xmlNodeList[i]);
+            }
+
+            //再设置相应事件，可能有些设置会在公式计算时可能用得着
+            dropdowns2Changed(items[2].selectedIndex);
+            dropdowns3Changed(items[4].selectedIndex);
+            dropdowns6Changed(items[8].selectedIndex);
+
+
+            new InterfaceClass.AlertContainer("文件已加载成功", false);
+        }
+    }
+    /// <summary>
+    /// Default values from the algorithm. Index 1 for the cover switch hides c, and the other two
+    /// calls hide fy and ft.
+    /// </summary>
+    void loadGameItemsInAlgorithm()
+    {
+        ReinforementAnchorageLength tunnel = new ReinforementAnchorageLength();
+        items[0].value = tunnel.d.ToString();
+        items[3].value = tunnel.fy.ToString();
+        items[5].value = tunnel.ft.ToString();
+        items[9].value = tunnel.c.ToString();
+        dropdowns2Changed(1);
+        dropdowns3Changed(2);
+        dropdowns6Changed(1);
+    }
+
+    #endregion
+}
