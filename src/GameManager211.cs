@@ -155,9 +155,7 @@ ICalculateCtrl, IExtendCtrl {
             } 
             else {
                 new AlertContainer("小数位限制在0~10", true);
-                // This writes back to popItems[2], while the decimal input was registered on
-                // popItems[1].
-                popItems[2].setElement(SettingParas.Decimal + string.Empty);
+                popItems[1].setElement(SettingParas.Decimal + string.Empty);
             }
         }
     }

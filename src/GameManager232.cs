@@ -211,7 +211,7 @@ public class GameManager232 : MonoBehaviour,IReturnCtrl,IHelpCtrl, ISetCtrl, ISa
                 new AlertContainer("小数位限制在0~10", true);
                 // Rejected values restore the field to the current setting; non-numeric input is
                 // ignored without a message.
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
             else
             {

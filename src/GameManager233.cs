@@ -186,7 +186,7 @@ public class GameManager233 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
                 new AlertContainer("小数位限制在0~10", true);
                 // Restores the shown value after an out-of-range entry; unparsable text is
                 // ignored.
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
             else
             {

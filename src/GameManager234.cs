@@ -195,7 +195,7 @@ public class GameManager234 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
                 new AlertContainer("小数位限制在0~10", true);
                 // On an out-of-range value the field shows the previous setting again; non-numeric
                 // text changes nothing.
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
             else
             {

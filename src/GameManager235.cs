@@ -231,7 +231,7 @@ public class GameManager235 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
             else
             {
                 new AlertContainer("小数位限制在0~10", true);
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
         }
     }

@@ -189,7 +189,7 @@ public class GameManager32 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
             else
             {
                 new AlertContainer("小数位限制在0~10", true);
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
         }
     }

@@ -4,7 +4,6 @@ using InterfaceClass;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Methods;
 using Algorithm;
 
 /// <summary>
@@ -188,8 +187,7 @@ public class GameManager52 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl ,ISave
             else
             {
                 new AlertContainer("小数位限制在0~10",true);
-                // Index 2 points past the two pop-up items set up in Start.
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
         }
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Xml;
-using Methods;
 using DG.Tweening;
 using InterfaceClass;
 using Algorithm;
@@ -196,7 +195,7 @@ public class GameManager53 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
             else
             {
                 new AlertContainer("小数位限制在0~10",true);
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
         }
     }

@@ -117,7 +117,7 @@ public class GameManager61 : MonoBehaviour,InterfaceClass.IReturnCtrl, Interface
             else
             {
                 new AlertContainer("小数位限制在0~10", true);
-                popItems[2].setElement(string.Empty + SettingParas.Decimal);
+                popItems[1].setElement(string.Empty + SettingParas.Decimal);
             }
         }
     }

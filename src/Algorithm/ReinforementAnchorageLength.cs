@@ -200,7 +200,7 @@ namespace Algorithm
             }
             simple_result.Add($"={multiple}d");
             // The comparison uses the unrounded la, while the printed length is multiple × d.
-            if (la < 250)
+            if (la < 200)
             {
                 simple_result.Add($"={MathTools.RoundStr(multiple * d, true)}mm＜200mm");
             }
@@ -247,7 +247,7 @@ namespace Algorithm
             }
             result.Add("=" + coefResult + "lab");
             result.Add($"={multiple}d");
-            if (la < 250)
+            if (la < 200)
             {
                 result.Add($"={MathTools.RoundStr(multiple * d, true)}mm＜200mm");
             }

@@ -16,6 +16,62 @@ namespace InterfaceClass
         void loadFile(string fileName);
     }
 
+    /// <summary>
+    /// 返回按钮与Esc键
+    /// </summary>
+    public interface IReturnCtrl
+    {
+        void returnBtnClicked();
+    }
+
+    /// <summary>
+    /// 帮助界面
+    /// </summary>
+    public interface IHelpCtrl
+    {
+        void setInstructElements();
+    }
+
+    /// <summary>
+    /// 设置弹窗（显示单位、小数位），由各界面自己的设置方法处理
+    /// </summary>
+    public interface ISetCtrl
+    {
+    }
+
+    /// <summary>
+    /// 计算按钮
+    /// </summary>
+    public interface ICalculateCtrl
+    {
+        void calculateBtnClicked();
+    }
+
+    /// <summary>
+    /// 展开按钮：在输入界面与详细结果之间切换
+    /// </summary>
+    public interface IExtendCtrl
+    {
+        SceneMode mode { get; set; }
+        void extendBtnClicked();
+    }
+
+    /// <summary>
+    /// 清除按钮
+    /// </summary>
+    public interface IClearCtrl
+    {
+        void clearBtnClicked();
+    }
+
+    /// <summary>
+    /// 切到后台时自动保存
+    /// </summary>
+    public interface IAutoSaveCtrl
+    {
+        void autoSaveFile();
+    }
+
     public interface ISelectedCtrl
     {
         /// <summary>

@@ -48,7 +48,7 @@ namespace InterfaceClass
                     searchedItems.Insert(i, currentItem);
                     //列表大小维持
                     if (count > maxResultsCount)
-                        searchedItems.RemoveAt(SearchedItemsList.maxResultsCount - 1);
+                        searchedItems.RemoveAt(SearchedItemsList.maxResultsCount);
                     return;
                 }
             }
@@ -68,7 +68,7 @@ namespace InterfaceClass
                     searchedItems.Insert(i, currentItem);
                     //列表大小维持
                     if (count > maxResultsCount2)
-                        searchedItems.RemoveAt(SearchedItemsList.maxResultsCount2 - 1);
+                        searchedItems.RemoveAt(SearchedItemsList.maxResultsCount2);
                     return;
                 }
             }
