@@ -14,7 +14,14 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            Console.WriteLine(Host.run(line));
+            try
+            {
+                Console.WriteLine(Host.run(line));
+            }
+            catch (Exception e) when (e is FormatException || e is NullReferenceException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("命令有误：" + line + "\n" + Host.commandsHelp);
+            }
         }
     }
 }
