@@ -118,7 +118,8 @@ public class GameManager42 : MonoBehaviour, InterfaceClass.IReturnCtrl, Interfac
         // Cast straight from the dropdown index, so the dropdown options must stay in the same
         // order as the SlumpType enum values.
         c.slumpType = (Algorithm.FormLateralPressure.SlumpType)items[6].selectedIndex;
-        c.b = InterfaceClass.StaticFunctions.invertStrToDouble(items[7].value, ref bo);
+        if (c.slumpType == Algorithm.FormLateralPressure.SlumpType.UserDefine)
+            c.b = InterfaceClass.StaticFunctions.invertStrToDouble(items[7].value, ref bo);
 
 
         if (!bo)
