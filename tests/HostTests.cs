@@ -15,7 +15,7 @@ namespace Tests
     /// Each test starts at the main menu of the example's host, with the settings at their start
     /// values and an empty saved-files folder of its own.
     /// </summary>
-    public abstract class HostTests
+    public abstract class HostTests : IDisposable
     {
         protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "calc-tests-" + Guid.NewGuid().ToString("N"));
 
@@ -28,6 +28,14 @@ namespace Tests
             AppStore.answersPaid = false;
             MainManager.nodeID = string.Empty;
             Host.start();
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(dataPath))
+            {
+                Directory.Delete(dataPath, true);
+            }
         }
 
         /// <summary>
