@@ -52,7 +52,6 @@ namespace InterfaceClass
     /// </summary>
     public interface IExtendCtrl
     {
-        SceneMode mode { get; set; }
         void extendBtnClicked();
     }
 

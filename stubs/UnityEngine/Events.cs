@@ -51,11 +51,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData
-    {
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         /// <summary>
         /// How far the pointer moved since the last drag message.

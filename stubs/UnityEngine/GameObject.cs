@@ -215,7 +215,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_parent; }
-            set { SetParent(value); }
         }
 
         public int childCount
@@ -273,12 +272,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         /// <summary>
         /// Calls the named method of this script time seconds later.
