@@ -151,6 +151,7 @@ namespace Tests
             Assert.Equal(1.0, MathTools.Deg2Rad(57, 17, 44.806), 6);
             Assert.Equal(10.51, MathTools.Sexagesimal2Decimal(10, 30, 36), 12); // 10 + 0.5 + 0.01
             Assert.Equal(-10.5, MathTools.Sexagesimal2Decimal(-10, 30, 0), 12);
+            Assert.Equal(-5.5, MathTools.Sexagesimal2Decimal(-5, -30, 0), 12);
             Assert.Equal(-0.5, MathTools.Sexagesimal2Decimal(0, -30, 0), 12);
             Assert.Equal(new[] { 10, 30, 36 }, MathTools.Decimal2Sexagesimal(10.51));
             Assert.Equal(new[] { 0, -30, 0 }, MathTools.Decimal2Sexagesimal(-0.5));

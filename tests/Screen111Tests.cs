@@ -14,6 +14,7 @@ namespace Tests
         public void Calculate_ShowsAreas_AndExtendTogglesWorkedResult()
         {
             run("tap Content/111", "type Content/1 2000", "type Content/3 100", "tap CalculateBtn");
+            Assert.Null(GameObject.Find("Canvas/TopContainer/ClearBtn"));
             // residents 2000+300+100+10+50-600 = 1860; office 100*4; living 1860*4.41 = 8202.6
             Assert.Equal("办公室面积：400.000㎡\n高峰时间段住宿人数：1860.000人\n生活区面积：8202.600㎡", result());
 

@@ -70,7 +70,9 @@ namespace Tests
         [Fact]
         public void Clear_EmptiesRowsAndResult()
         {
-            run("tap Content/61", "tap Content/61/HRB400", "tap CalculateBtn", "tap ClearBtn");
+            run("tap Content/61", "tap Content/61/HRB400", "tap CalculateBtn");
+            Assert.Null(GameObject.Find("Canvas/MainContainer/BottomContainer/Button"));
+            run("tap ClearBtn");
             Assert.Equal(string.Empty, result());
             for (int row = 0; row < 6; row++)
             {

@@ -166,6 +166,8 @@ namespace Algorithm
             {
                 a = -a;
                 isNeg = true;
+                b = Math.Abs(b);
+                c = Math.Abs(c);
             }
             else if (a == 0)
             {

@@ -16,6 +16,15 @@ namespace EventSet
             return GameObject.Find("GameManager").GetComponent<T>();
         }
 
+        /// <summary>
+        /// 展开与清除按钮只在计算脚本实现了其控制接口时显示
+        /// </summary>
+        private void Start()
+        {
+            transform.Find("MainContainer/BottomContainer/Button").gameObject.SetActive(getCtrl<IExtendCtrl>() != null);
+            transform.Find("TopContainer/ClearBtn").gameObject.SetActive(getCtrl<IClearCtrl>() != null);
+        }
+
         public void returnBtnClicked()
         {
             getCtrl<IReturnCtrl>().returnBtnClicked();
@@ -26,17 +35,14 @@ namespace EventSet
             getCtrl<ICalculateCtrl>().calculateBtnClicked();
         }
 
-        /// <summary>
-        /// 没有展开或清除功能的界面不响应
-        /// </summary>
         public void extendBtnClicked()
         {
-            getCtrl<IExtendCtrl>()?.extendBtnClicked();
+            getCtrl<IExtendCtrl>().extendBtnClicked();
         }
 
         public void clearBtnClicked()
         {
-            getCtrl<IClearCtrl>()?.clearBtnClicked();
+            getCtrl<IClearCtrl>().clearBtnClicked();
         }
 
         /// <summary>
