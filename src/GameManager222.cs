@@ -145,7 +145,7 @@ public class GameManager222 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 		items [6].setElementSpecialSize ();
 		items [7].setElementSpecialSize ();
 		items [8].setElementSpecialSize ();
-		// Loads before items[10] gets its listener, so default loading calls dropdowns1Changed by
+		// Loads before items[10] gets its listener, so loading calls dropdowns1Changed by
 		// hand to set visibility.
 		loadFile (SettingParas.fileName);
 		items[10].addListiner (dropdowns1Changed);
@@ -446,6 +446,7 @@ public class GameManager222 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 				// items throws IndexOutOfRangeException.
 				items [i].loadXmlNode(rootNodeList [i]);
 			}
+			dropdowns1Changed (items [10].selectedIndex);
 
 			// 弹出加载成功提示
 			new AlertContainer ("文件已加载成功", false);

@@ -117,7 +117,7 @@ public class GameManager223 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 
         items = GameSceneFactory.createGameScene("Xmls/" + currentName);
 
-		// Runs before items[6] gets its listener, so default loading calls dropdowns2Changed
+		// Runs before items[6] gets its listener, so loading calls dropdowns2Changed
 		// itself.
 		loadFile (SettingParas.fileName);
 
@@ -394,6 +394,7 @@ public class GameManager223 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 				// IndexOutOfRangeException, and fewer leave the remaining items untouched.
 				items [i].loadXmlNode(rootNodeList [i]);
 			}
+			dropdowns2Changed (items [6].selectedIndex);
 
 			// 弹出加载成功提示
 			new AlertContainer ("文件已加载成功", false);

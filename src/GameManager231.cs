@@ -414,6 +414,7 @@ public class GameManager231 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 				// Mapping is positional; extra Item nodes throw IndexOutOfRangeException.
 				items [i].loadXmlNode(rootNodeList [i]);
 			}
+			dropdowns1Changed (items [0].selectedIndex);
 
 			// 弹出加载成功提示
 			new AlertContainer ("文件已加载成功", false);

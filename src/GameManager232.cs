@@ -290,6 +290,7 @@ public class GameManager232 : MonoBehaviour,IReturnCtrl,IHelpCtrl, ISetCtrl, ISa
                 // overruns the array.
                 items[i].loadXmlNode(xmlList[i]);
             }
+            dropdowns1Changed(items[0].selectedIndex);
 
             new AlertContainer("文件已加载成功", false);
         }

@@ -292,6 +292,7 @@ public class GameManager235 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
             {
                 items[i].loadXmlNode(itemList[i]);
             }
+            dropdowns1Changed(items[0].selectedIndex);
 
             new AlertContainer("文件已加载成功", false);
             return;

@@ -183,7 +183,8 @@ public class GameManager633 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
 
             //计算公式的界面
             calculateBtnClicked();
-            detailInput.text = StaticFunctions.invertListStrsToStr(computeClass.resultOutput());
+            if (computeClass != null)
+                detailInput.text = StaticFunctions.invertListStrsToStr(computeClass.resultOutput());
 
         }
         else

@@ -240,5 +240,49 @@ namespace Tests
             Assert.Equal(line, r.simpleResultOutput().Last());
             Assert.Equal(line, r.resultOutput().Last());
         }
+
+        // A second call on the same object starts again from its inputs.
+        [Fact]
+        public void Calculation_CalledAgain_GivesTheSameResult()
+        {
+            BasicClass[] all =
+            {
+                new EndothelialSizeDiffenenceForRS(), new SkinSizeDiffenenceForRS(), new MaxBucklingLoadForPP(), new RadiusForTM(),
+                new SlurryWallDepth1(), new SlurryWallDepth2(), new SlurryWallDepth3(), new SideSlopeHeight(),
+                new PumpImpactLoad(), new PeeningStressForPP(),
+            };
+            foreach (BasicClass c in all)
+            {
+                c.calculation();
+                List<string> first = c.simpleResultOutput();
+                c.calculation();
+                Assert.Equal(first, c.simpleResultOutput());
+            }
+        }
+
+        [Fact]
+        public void RangeChecks_FollowTheLatestInputs()
+        {
+            var hc = new ElevateHeightForTM { p = 40 }; // (40+6)/24 = 1.92 < 3
+            hc.calculation();
+            Assert.False(hc.isRight);
+            hc.p = 80; // 3.58
+            hc.calculation();
+            Assert.True(hc.isRight);
+
+            var r = new RadiusForTM { I = 5 }; // 0.554625/0.05 = 11.09 > 4
+            r.calculation();
+            Assert.False(r.isRight);
+            r.I = 15; // 3.70
+            r.calculation();
+            Assert.True(r.isRight);
+
+            var p = new MaxBucklingLoadForPP(); // λ = 1050/10.115 = 103.8
+            p.calculation();
+            Assert.True(p.isRight);
+            p.l0 = 8; // 79.1
+            p.calculation();
+            Assert.False(p.isRight);
+        }
     }
 }

@@ -116,6 +116,10 @@ namespace Tests
             Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
             Assert.Equal(string.Empty, result());
             run("tap PurchaseWindow/CloseBtn");
+            string screen = run("tap BottomContainer/Button");
+            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
+            Assert.DoesNotContain("Exception", screen);
+            run("tap PurchaseWindow/CloseBtn", "tap BottomContainer/Button", "tap PurchaseWindow/CloseBtn");
 
             SettingParas.isSeniorAccount = true;
             run("pick Content/1 1", "pick Content/2 2", "pick Content/4 14", "pick Content/6 0", "pick Content/8 0");
@@ -143,6 +147,10 @@ namespace Tests
             Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
             Assert.Equal(string.Empty, result());
             run("tap PurchaseWindow/CloseBtn");
+            string screen = run("tap BottomContainer/Button");
+            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
+            Assert.DoesNotContain("Exception", screen);
+            run("tap PurchaseWindow/CloseBtn", "tap BottomContainer/Button", "tap PurchaseWindow/CloseBtn");
 
             SettingParas.isSeniorAccount = true;
             run("pick Content/2 2", "pick Content/3 4", "pick Content/5 4", "pick Content/8 0");

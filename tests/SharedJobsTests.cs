@@ -38,6 +38,27 @@ namespace Tests
         }
 
         [Fact]
+        public void SavedCalculation_HidesTheRowsItsDropdownHides()
+        {
+            run("tap Content/235", "pick Content/0 0");
+            run("tap Content/" + save("土层"));
+            Assert.False(shown(1));
+        }
+
+        // Each screen puts its own decimal field back after a refused value.
+        [Theory]
+        [InlineData("131")]
+        [InlineData("211")]
+        [InlineData("233")]
+        [InlineData("234")]
+        public void Settings_RefusedDecimalPlaces_RestoresTheField(string id)
+        {
+            string screen = run("tap Content/" + id, "tap SetBtn", "type PopContainer/Content/1 11");
+            Assert.Contains("Warning: 小数位限制在0~10", screen);
+            Assert.Equal("3", GameObject.Find("Canvas/PopContainer/Content/1/Input").GetComponent<InputField>().text);
+        }
+
+        [Fact]
         public void GradeFavourite_OpensTheGradeAgain()
         {
             run("tap Content/51", "tap Content/51/C30");

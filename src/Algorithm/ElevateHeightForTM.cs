@@ -19,7 +19,7 @@ namespace Algorithm
         {
             // With the defaults, (80 + 6)/24 ≈ 3.58 m, which passes the 3 m check.
             hc = (p + Hw * density1) / density2;
-            // isRight is only cleared here and stays false on later calls.
+            isRight = true;
             if (hc < 3)
             {
                 isRight = false;

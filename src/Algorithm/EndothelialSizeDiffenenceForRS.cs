@@ -31,18 +31,18 @@ namespace Algorithm
         }
         public override void calculation()
         {
-            // R and a are overwritten in place, so reset them before calling this again.
-            R *= d;
-            if (a > 90)
+            double R = this.R * d;
+            double a;
+            if (this.a > 90)
             {
                 // Only the part of the angle beyond 90° is converted to radians; 135 becomes 45° =
                 // 0.785 rad. The fixed 0.288d term stands for the right-angle part.
-                a = (a - 90) / 180 * Math.PI;
+                a = (this.a - 90) / 180 * Math.PI;
                 diffenence = 0.288 * d + 2 * R * Math.Tan(a / 2) - (R + d / 2) * (a);
             }
             else
             {
-                a = a / 180 * Math.PI;
+                a = this.a / 180 * Math.PI;
                 diffenence = 2 * R * Math.Tan(a / 2) - (R + d / 2) * a;
             }
         }

@@ -18,21 +18,17 @@ namespace Algorithm
 
         public override void calculation()
         {
-            // E is scaled in place, so repeated calls multiply it again. It must be re-entered
-            // each time.
-            E *= 1000;
             // l0 in metres times 100 gives centimetres, so i is taken in cm. With the defaults, λ
             // ≈ 103.8.
             lamda = l0 * 100 / i;
-            // isRight is only ever set to true here and never reset, so a true value carries over
-            // from an earlier call.
+            isRight = false;
             if (lamda > 100)
             {
                 isRight = true;
             }
 
             // Pcr is computed whatever λ is; the output shows it only when isRight is true.
-            Pcr = (Math.PI * Math.PI) * E * I / (l0 * l0);
+            Pcr = (Math.PI * Math.PI) * E * 1000 * I / (l0 * l0);
         }
 
         public override List<string> simpleResultOutput()

@@ -61,10 +61,9 @@ namespace Algorithm
 
         public override void calculation()
         {
-            // Moduli are scaled in place, so they must be re-entered before every call.
-            EH *= 1000;
-            EC *= 1000;
-            E *= 1000;
+            double EH = this.EH * 1000;
+            double EC = this.EC * 1000;
+            double E = this.E * 1000;
 
             // The two ratio terms reduce the stress transmitted through the hammer–cushion and
             // cushion–pile interfaces.

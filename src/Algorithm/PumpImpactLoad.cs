@@ -28,8 +28,8 @@ namespace Algorithm
 
         public override void calculation()
         {
-            // Converts m³/h to m³/s in place, so Q must be re-entered in m³/h before each call.
-            Q = Q / 3600;
+            // Converts m³/h to m³/s.
+            double Q = this.Q / 3600;
             Ftmax = (density / 9.8) * b * Q * (2 * Q / A + Math.Sqrt(19.6 * h));
         }
 

@@ -16,9 +16,8 @@ namespace Algorithm
 
         public override void calculation()
         {
-            I /= 100;
-            r = 0.85 * K * J / I;
-            // isRight is only ever cleared here, never set back to true.
+            r = 0.85 * K * J / (I / 100);
+            isRight = true;
             if (r < 2.5 || r > 4)
             {
                 isRight = false;

@@ -17,10 +17,8 @@ namespace Algorithm
 
         public override void calculation()
         {
-            // Angles are converted in place, so both must be reset to degrees before each call. A
-            // second call would convert radians again.
-            angle1 = MathTools.Deg2Rad(angle1);
-            angle2 = MathTools.Deg2Rad(angle2);
+            double angle1 = MathTools.Deg2Rad(this.angle1);
+            double angle2 = MathTools.Deg2Rad(this.angle2);
 
             // When angle1 equals angle2 the denominator becomes zero.
             double temp = (angle1 - angle2) / 2;

@@ -32,19 +32,18 @@ namespace Algorithm
 
         public override void calculation()
         {
-            // R and a are overwritten in place, so a second call multiplies R by d again and
-            // treats a as degrees once more. Reset both before recalculating.
-            R *= d;
-            if (a > 90)
+            double R = this.R * d;
+            double a;
+            if (this.a > 90)
             {
-                a = a / 180 * Math.PI;
+                a = this.a / 180 * Math.PI;
                 // Above 90° the bend is taken as a right angle plus the remainder. With a = 135
                 // and d = 20, R = 50 and a = 2.356 rad.
                 diffenence = 2 * (R + d) + 2 * (R + d) * Math.Tan((a - Math.PI / 2) / 2) - (R + d / 2) * (a);
             }
             else
             {
-                a = a / 180 * Math.PI;
+                a = this.a / 180 * Math.PI;
                 diffenence = 2 * (R + d) * Math.Tan(a / 2) - (R + d / 2) * a;
             }
         }

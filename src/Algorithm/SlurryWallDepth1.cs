@@ -29,8 +29,7 @@ namespace Algorithm
 
         public override void calculation()
         {
-            // Converted in place, so angle must be back in degrees before each call.
-            angle = MathTools.Deg2Rad(angle);
+            double angle = MathTools.Deg2Rad(this.angle);
             switch (type)
             {
                 case CalculationType.WithoutSlurry:

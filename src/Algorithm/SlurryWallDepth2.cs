@@ -24,10 +24,8 @@ namespace Algorithm
 
         public override void calculation()
         {
-            // Both angles are converted in place, so they must hold degrees on entry to every
-            // call.
-            angle1 = MathTools.Deg2Rad(angle1);
-            angle2 = MathTools.Deg2Rad(angle2);
+            double angle1 = MathTools.Deg2Rad(this.angle1);
+            double angle2 = MathTools.Deg2Rad(this.angle2);
             switch (type)
             {
                 case CalculationType.WithoutSlurry:

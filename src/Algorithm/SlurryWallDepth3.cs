@@ -16,14 +16,13 @@ namespace Algorithm
 
         /// <summary>
         /// Subtracting 10 from each unit weight gives submerged (buoyant) weights for a high
-        /// groundwater table. This mutates fields in place, so inputs must be re-entered before
-        /// each call.
+        /// groundwater table.
         /// </summary>
         public override void calculation()
         {
-            angle = MathTools.Deg2Rad(angle);
-            density1 -= 10;
-            density2 -= 10;
+            double angle = MathTools.Deg2Rad(this.angle);
+            double density1 = this.density1 - 10;
+            double density2 = this.density2 - 10;
             // With the defaults, 9.3 and 1.3 give 2·√12.09/8·tan28° ≈ 0.46, which is reported as
             // not stable.
             Ks = 2 * Math.Sqrt(density1 * density2) / (density1 - density2) * Math.Tan(angle);
