@@ -155,7 +155,7 @@ public class GameManager121 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     private void dropdowns1Changed(int value)
     {
         // Index 2 is taken as the user-defined option, the only one that shows the velocity field.
-        if (value == 2)
+        if (value == (int)DiameterForTWS.WaterType.UserDefine)
         {
             items[2].setAvtive(true);
         }

@@ -155,7 +155,7 @@ ICalculateCtrl, IExtendCtrl {
     private void dropdowns1Changed(int value) {
         // Index 1 relabels items 1 and 3 and hides item 4; any other index restores the water
         // tower labels and shows item 4.
-        if (value == 1) {
+        if (value == (int)SystemForTWS.CalculationType.WaterUser) {
             (items[1] as GameInput1).label1.text = "供水对象最不利处标高";
             (items[3] as GameInput1).label1.text = "最不利处必须的自由水头";
             items[4].setAvtive(false); // 取消输入框

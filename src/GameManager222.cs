@@ -324,7 +324,7 @@ public class GameManager222 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 	/// <param name="value">Value.</param>
 	void dropdowns1Changed(int value){
 		// Index 2 is taken as the user-defined hammer type, the only one that uses a and e.
-		if (value == 2) {
+		if (value == (int)PeeningStressForPP.PeeningType.UserDefine) {
 			items [11].setAvtive (true);
 			items [12].setAvtive (true);
 		} else {

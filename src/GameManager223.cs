@@ -277,7 +277,7 @@ public class GameManager223 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     #region GameScene面板控制函数实现
 	void dropdowns2Changed(int value){
         // Option 4 is taken as the user-defined pile type; only that option shows the n field.
-        if (value == 4)
+        if (value == (int)PenetrationForPP.PileType.UserDefine)
         {
 			items [7].setAvtive (true);
 		} else {

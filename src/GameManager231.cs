@@ -296,7 +296,7 @@ public class GameManager231 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 	void dropdowns1Changed(int value){
 		// Only calculation type 1 shows the slurry weight in items[4] and the friction angle in
 		// items[6].
-		if (value == 1) {
+		if (value == (int)SlurryWallDepth1.CalculationType.WithSlurry) {
 			items [4].setAvtive (true);
 			items [6].setAvtive (true);
 		} else {

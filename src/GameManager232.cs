@@ -180,7 +180,7 @@ public class GameManager232 : MonoBehaviour,IReturnCtrl,IHelpCtrl, ISetCtrl, ISa
     void dropdowns1Changed(int value)
     {
         // Only index 1 uses the two densities; any other index hides them.
-        if (value==1)
+        if (value == (int)SlurryWallDepth2.CalculationType.WithSlurry)
         {
             items[3].setAvtive(true);
             items[4].setAvtive(true);

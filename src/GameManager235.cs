@@ -193,7 +193,7 @@ public class GameManager235 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     {
         // Index 4 is treated as the user-defined soil entry, the only choice that shows the K
         // input.
-        if(value == 4)
+        if(value == (int)ConcreteSuppllyForUDW.SoilType.UserDefine)
         {
             items[1].setAvtive(true);
         }else{

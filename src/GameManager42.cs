@@ -201,7 +201,7 @@ public class GameManager42 : MonoBehaviour, InterfaceClass.IReturnCtrl, Interfac
     /// </summary>
     private void dropdowns2Changed(int value)
     {
-        if (value == 3)
+        if (value == (int)Algorithm.FormLateralPressure.SlumpType.UserDefine)
             items[7].setAvtive(true);
         else
             items[7].setAvtive(false);

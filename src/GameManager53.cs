@@ -156,7 +156,7 @@ public class GameManager53 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
     /// </summary>
     void dropdowns1Changed(int value)
     {
-        if (value == 2)
+        if (value == (int)ConcreteTemperatureDeformation.CalculationType.UserDefine)
         {
             items[1].setAvtive(true);
         }

@@ -238,7 +238,7 @@ public class GameManager621 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     {
         // Index 4 is the user-defined steel type, the only one that shows the custom strength
         // input.
-        if (value == 4)//用户定义
+        if (value == (int)SteelBarType.UserDefine)//用户定义
         {
             items[3].setAvtive(true);
         }
@@ -272,7 +272,7 @@ public class GameManager621 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     }
     private void dropdowns3Changed(int value)
     {
-        if (value == 4)
+        if (value == (int)SteelBarType.UserDefine)
         {
             items[8].setAvtive(true);
         }
@@ -283,7 +283,7 @@ public class GameManager621 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     }
     private void dropdowns4Changed(int value)
     {
-        if (value == 4)
+        if (value == (int)SteelBarType.UserDefine)
         {
             items[12].setAvtive(true);
         }

@@ -188,7 +188,7 @@ public class GameManager623 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     private void dropdowns1Changed(int value)
     {
         // Index 4 is UserDefine. Any other type hides the custom fy1 input.
-        if (value == 4)//用户定义
+        if (value == (int)SteelBarType.UserDefine)//用户定义
         {
             items[3].setAvtive(true);
         }
@@ -200,7 +200,7 @@ public class GameManager623 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     private void dropdowns2Changed(int value)
     {
         // Index 4 is UserDefine. Any other type hides the custom fy2 input.
-        if (value == 4)//用户定义
+        if (value == (int)SteelBarType.UserDefine)//用户定义
         {
             items[6].setAvtive(true);
         }

@@ -117,7 +117,7 @@ public class GameManager631 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
             computeForSetting.fy = StaticFunctions.invertStrToDouble(items[3].value, ref isParsedOK);
         // Index 14 is mapped explicitly to UserDefine rather than cast. Indices 0 to 13 are cast,
         // so they must line up with the ConcreteType values.
-        if (items[4].selectedIndex == 14)
+        if (items[4].selectedIndex == (int)ConcreteType.UserDefine)
             computeForSetting.concreteType = ConcreteType.UserDefine;
         else
             computeForSetting.concreteType = (ConcreteType)items[4].selectedIndex;
@@ -193,7 +193,7 @@ public class GameManager631 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
     void dropdowns2Changed(int value)
     {
         // Dropdown index 4 shows the custom fy field, and every other index hides it.
-        if (value == 4)
+        if (value == (int)SteelBarType.UserDefine)
             items[3].setAvtive(true);
         else
             items[3].setAvtive(false);
@@ -201,7 +201,7 @@ public class GameManager631 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
     void dropdowns3Changed(int value)
     {
         // Concrete index 14 (user-defined) shows the custom ft field.
-        if (value == 14)
+        if (value == (int)ConcreteType.UserDefine)
             items[5].setAvtive(true);
         else
             items[5].setAvtive(false);

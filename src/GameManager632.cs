@@ -118,7 +118,7 @@ public class GameManager632 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
         if (computeForSetting.barType.ToString() == "UserDefine")
             computeForSetting.fy = StaticFunctions.invertStrToDouble(items[3].value, ref isParsedOK);
         // Index 14 is treated as user-defined concrete, and lower indices are cast in enum order.
-        if (items[4].selectedIndex == 14)
+        if (items[4].selectedIndex == (int)ConcreteType.UserDefine)
             computeForSetting.concreteType = ConcreteType.UserDefine;
         else
             computeForSetting.concreteType = (ConcreteType)items[4].selectedIndex;
@@ -204,14 +204,14 @@ public class GameManager632 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
     #region
     void dropdowns2Changed(int value)
     {
-        if (value == 4)
+        if (value == (int)SteelBarType.UserDefine)
             items[3].setAvtive(true);
         else
             items[3].setAvtive(false);
     }
     void dropdowns3Changed(int value)
     {
-        if (value == 14)
+        if (value == (int)ConcreteType.UserDefine)
             items[5].setAvtive(true);
         else
             items[5].setAvtive(false);

@@ -120,7 +120,7 @@ public class GameManager633 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
         if (computeForSetting.barType.ToString() == "UserDefine")
             computeForSetting.fy = StaticFunctions.invertStrToDouble(items[4].value, ref isParsedOK);
         // Index 14 is treated as user-defined concrete, and lower indices are cast in enum order.
-        if (items[5].selectedIndex == 14)
+        if (items[5].selectedIndex == (int)ConcreteType.UserDefine)
             computeForSetting.concreteType = ConcreteType.UserDefine;
         else
             computeForSetting.concreteType = (ConcreteType)items[5].selectedIndex;
@@ -206,14 +206,14 @@ public class GameManager633 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
     void dropdowns2Changed(int value)
     {
         // Bar index 4 shows the custom fy field, which is item 4 on this screen.
-        if (value == 4)
+        if (value == (int)SteelBarType.UserDefine)
             items[4].setAvtive(true);
         else
             items[4].setAvtive(false);
     }
     void dropdowns3Changed(int value)
     {
-        if (value == 14)
+        if (value == (int)ConcreteType.UserDefine)
             items[6].setAvtive(true);
         else
             items[6].setAvtive(false);
