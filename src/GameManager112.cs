@@ -137,7 +137,7 @@ public class GameManager112 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         // Clearing first makes DOText type the new result in over one second instead of tweening
         // from the old text.
         resultLb.text = string.Empty;
-        resultLb.DOText(resultStr.ToString(), 1);
+        resultLb.DOText(resultStr, 1);
     }
 
     public void extendBtnClicked()

@@ -118,7 +118,7 @@ public class GameManager121 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         resultStr = StaticFunctions.invertListStrsToStr(computeClass.simpleResultOutput());
         // Clearing first makes DOText type the new result in over one second.
         resultLb.text = string.Empty;
-        resultLb.DOText(resultStr.ToString(), 1);
+        resultLb.DOText(resultStr, 1);
     }
 
     public void extendBtnClicked()

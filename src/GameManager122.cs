@@ -119,7 +119,7 @@ ICalculateCtrl, IExtendCtrl {
         resultLb.text = string.Empty;
         // The label is cleared first so DOText types the new result in over 1 second instead of
         // tweening from the old text.
-        resultLb.DOText(resultStr +"", 1f);
+        resultLb.DOText(resultStr, 1f);
     }
     public void extendBtnClicked() {
         Transform mainContainerTs = GameObject.Find("Canvas/MainContainer").transform;

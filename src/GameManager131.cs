@@ -118,7 +118,7 @@ ICalculateCtrl, IExtendCtrl {
         // 显示到Lb
         resultLb.text = string.Empty;
         // The label is cleared first so DOText types the new result in over 1 second.
-        resultLb.DOText(resultStr + "", 1f);
+        resultLb.DOText(resultStr, 1f);
     }
 
     public void extendBtnClicked() {

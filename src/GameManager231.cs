@@ -218,7 +218,7 @@ public class GameManager231 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         tempStr = this.computeClass.simpleResultOutput().invertListStrsToStr();
         resultLb.text = string.Empty;   // 设为空
         // Cleared first so the one-second DOText tween starts from empty.
-        resultLb.DOText(tempStr.ToString(), 1);
+        resultLb.DOText(tempStr, 1);
     }
 	#endregion
 

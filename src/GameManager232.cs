@@ -129,7 +129,7 @@ public class GameManager232 : MonoBehaviour,IReturnCtrl,IHelpCtrl, ISetCtrl, ISa
         // Cleared first so DOText types the new result from empty over one second instead of
         // morphing from the old text.
         resultLb.text = string.Empty;
-        resultLb.DOText((outputStr).ToString(), 1f, true, ScrambleMode.None, null);
+        resultLb.DOText(outputStr, 1f);
     }
     #endregion
 

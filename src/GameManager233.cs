@@ -119,7 +119,7 @@ public class GameManager233 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 
         // Cleared so the one-second DOText typing animation starts from empty.
         resultLb.text = string.Empty;
-        resultLb.DOText((outputStr).ToString(), 1f, true, ScrambleMode.None, null);
+        resultLb.DOText(outputStr, 1f);
     }
     #endregion
 

@@ -128,7 +128,7 @@ public class GameManager234 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 
         // Reset before the one-second typing animation so the text grows from empty.
         resultLb.text = string.Empty;
-        resultLb.DOText((outputStr).ToString(), 1f, true, ScrambleMode.None, null);
+        resultLb.DOText(outputStr, 1f);
     }
     #endregion
 

@@ -146,7 +146,7 @@ public class GameManager235 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
         resultLb.text = string.Empty;
         // The label is cleared first so the one-second DOText tween types the result from empty
         // rather than from the previous result.
-        resultLb.DOText(outputstr + string.Empty, 1, true, ScrambleMode.None);
+        resultLb.DOText(outputstr, 1);
         #endregion
     }
     /// <summary>

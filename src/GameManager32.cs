@@ -128,7 +128,7 @@ public class GameManager32 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
         computeClass.calculation();
         outputstr = computeClass.simpleResultOutput().invertListStrsToStr();     //字符转换
         resultLb.text = string.Empty;
-        resultLb.DOText(outputstr + string.Empty, 1, true, ScrambleMode.None);
+        resultLb.DOText(outputstr, 1);
         #endregion
     }
     public void extendBtnClicked()

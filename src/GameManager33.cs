@@ -139,7 +139,7 @@ public class GameManager33 : MonoBehaviour, InterfaceClass.IReturnCtrl, Interfac
         resultLb.text = "";
         // Text is cleared first so the one-second DOTween typing effect starts from an empty
         // label.
-        resultLb.DOText(str + "", 1);
+        resultLb.DOText(str, 1);
     }
 
     /// <summary>

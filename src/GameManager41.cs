@@ -160,7 +160,7 @@ public class GameManager41 : MonoBehaviour, InterfaceClass.IReturnCtrl, Interfac
         str = InterfaceClass.StaticFunctions.invertListStrsToStr(computeClass.simpleResultOutput());
 
         resultLb.text = "";
-        resultLb.DOText(str + "", 1);
+        resultLb.DOText(str, 1);
     }
 
     /// <summary>

@@ -133,7 +133,7 @@ public class GameManager42 : MonoBehaviour, InterfaceClass.IReturnCtrl, Interfac
         str = InterfaceClass.StaticFunctions.invertListStrsToStr(computeClass.simpleResultOutput());
 
         resultLb.text = "";
-        resultLb.DOText(str + "", 1);
+        resultLb.DOText(str, 1);
     }
 
     public void extendBtnClicked()

@@ -111,7 +111,7 @@ public class GameManager431 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
 
         // Cleared first so the one-second DOText tween types the result in from empty text.
         resultLb.text = string.Empty;
-        resultLb.DOText(outputStr + "", 1);
+        resultLb.DOText(outputStr, 1);
     }
 
     //重写扩展功能

@@ -94,7 +94,7 @@ public class GameManager51 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, IS
     {
         string outputStr = "无计算内容";
         resultLb.text = string.Empty;
-        resultLb.DOText(outputStr + "", 1);
+        resultLb.DOText(outputStr, 1);
     }
 
     public void clearBtnClicked()

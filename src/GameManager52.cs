@@ -175,9 +175,7 @@ public class GameManager52 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl ,ISave
     void settingsInputEnded(string valueStr)
     {
         int value = 0;
-        bool ret;
-        ret = int.TryParse(valueStr, out value);
-        if (ret)
+        if (int.TryParse(valueStr, out value))
         {
             if (value >= 0 && value <= 10)
             {

@@ -183,9 +183,7 @@ public class GameManager53 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
     void settingsInputEnded(string valueStr)
     {
         int value = 0;
-        bool ret;
-        ret = int.TryParse(valueStr, out value);
-        if (ret)
+        if (int.TryParse(valueStr, out value))
         {
             if (value >= 0 && value <= 10)
             {

@@ -105,9 +105,7 @@ public class GameManager61 : MonoBehaviour,InterfaceClass.IReturnCtrl, Interface
     void settingsInputEnded(string valueStr)
     {
         int value = 0;
-        bool ret;
-        ret = int.TryParse(valueStr, out value);
-        if (ret)
+        if (int.TryParse(valueStr, out value))
         {
             if (value >= 0 && value <= 10)
             {

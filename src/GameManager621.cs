@@ -192,7 +192,7 @@ public class GameManager621 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
         resultLb.text = string.Empty;
         // The label is cleared first so the one-second DOText tween types the new result from
         // empty.
-        resultLb.DOText(resultStr + string.Empty, 1);
+        resultLb.DOText(resultStr, 1);
     }
 
     public void extendBtnClicked()

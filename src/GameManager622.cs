@@ -132,7 +132,7 @@ public class GameManager622 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
         resultStr = (computeClass.simpleResultOutput()).invertListStrsToStr();
         //remove previous text with animation
         resultLb.text = string.Empty;
-        resultLb.DOText(resultStr + string.Empty, 1);
+        resultLb.DOText(resultStr, 1);
     }
 
     public void extendBtnClicked()

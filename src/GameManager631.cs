@@ -140,7 +140,7 @@ public class GameManager631 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
         resultLb.text = string.Empty;
         // The label is cleared first so that the one-second DOTween typing effect starts from
         // empty text.
-        resultLb.DOText(text + "", 1);
+        resultLb.DOText(text, 1);
     }
     /// <summary>
     /// Toggles between the input view and the detailed result view. Both branches recalculate, so

@@ -155,7 +155,7 @@ public class GameManager632 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
 
         //textOnWindow
         resultLb.text = string.Empty;
-        resultLb.DOText(text + string.Empty, 1);
+        resultLb.DOText(text, 1);
     }
     public void extendBtnClicked()
     {

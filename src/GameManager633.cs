@@ -156,7 +156,7 @@ public class GameManager633 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
 
         //textOnWindow
         resultLb.text = string.Empty;
-        resultLb.DOText(text + string.Empty, 1);
+        resultLb.DOText(text, 1);
     }
     public void extendBtnClicked()
     {

@@ -56,9 +56,9 @@ namespace Algorithm
             }
             else
             {
-                // These constants equal π/12 and π/4, so this is a frustum of height H2 plus a
-                // cylinder of diameter D and height H1. H is ignored here.
-                V = (0.2617993877991494 * (D * D + D * d + d * d) * H2 + 0.7853981633974483 * D * D * H1) * K;
+                // A frustum of height H2 plus a cylinder of diameter D and height H1. H is ignored
+                // here.
+                V = (Math.PI / 12 * (D * D + D * d + d * d) * H2 + Math.PI / 4 * D * D * H1) * K;
             }
         }
         public override List<string> simpleResultOutput()

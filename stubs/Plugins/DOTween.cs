@@ -4,17 +4,12 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum ScrambleMode
-    {
-        None
-    }
-
     public static class ShortcutExtensions
     {
         /// <summary>
         /// Types endValue into the text; here it stands at once.
         /// </summary>
-        public static void DOText(this Text target, string endValue, float duration, bool richTextEnabled = true, ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
+        public static void DOText(this Text target, string endValue, float duration)
         {
             target.text = endValue;
         }
