@@ -156,7 +156,7 @@ public class GameManager31 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
         Transform tfMainContainer = GameObject.Find("Canvas/MainContainer").transform;
         InputField mInputField = tfMainContainer.Find("ScrollRect2/Content/Input").GetComponent<InputField>();
         GameObject m_go_SceneScrollRect = tfMainContainer.Find("ScrollRect").gameObject;
-        GameObject m_go_InputField = tfMainContainer.Find("ScrollRect2").gameObject;
+        GameObject m_go_ResultScrollRect = tfMainContainer.Find("ScrollRect2").gameObject;
         GameObject m_go_CalculateBtn = tfMainContainer.Find("CalculateBtn").gameObject;
         Image m_image_ExtendBtn = tfMainContainer.Find("BottomContainer/Button/Image").GetComponent<Image>();
         if (mode == SceneMode.InputData)
@@ -166,7 +166,7 @@ public class GameManager31 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
             //显示inputfield
             mode = SceneMode.BigResultOutput;
             m_go_SceneScrollRect.SetActive(false);
-            m_go_InputField.SetActive(true);
+            m_go_ResultScrollRect.SetActive(true);
             mInputField.gameObject.SetActive(true);
             m_image_ExtendBtn.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ShrinkBtnImage");
             calculateBtnClicked();
@@ -176,7 +176,7 @@ public class GameManager31 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISaveC
         {
             mode = SceneMode.InputData;
             m_go_SceneScrollRect.SetActive(true);
-            m_go_InputField.SetActive(false);
+            m_go_ResultScrollRect.SetActive(false);
             mInputField.gameObject.SetActive(false);
             m_image_ExtendBtn.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ExtendBtnImage");
             calculateBtnClicked();

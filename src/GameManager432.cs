@@ -94,16 +94,16 @@ public class GameManager432 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     public void calculateBtnClicked()
     {
         string outputStr = string.Empty;
-        BucketImpactLoad brakeLoad = new BucketImpactLoad();
+        BucketImpactLoad bucketLoad = new BucketImpactLoad();
         // One flag is shared by all three parses, so a single alert covers a format problem in any
         // field.
         bool flag = true;
-        brakeLoad.W = items[0].value.invertStrToDouble(ref flag);
-        brakeLoad.h = items[1].value.invertStrToDouble(ref flag);
-        brakeLoad.T = items[2].value.invertStrToDouble(ref flag);
+        bucketLoad.W = items[0].value.invertStrToDouble(ref flag);
+        bucketLoad.h = items[1].value.invertStrToDouble(ref flag);
+        bucketLoad.T = items[2].value.invertStrToDouble(ref flag);
         if (!flag)
             new AlertContainer("有数据格式错误\n自动处理为正常值", true);
-        computeClass = brakeLoad;
+        computeClass = bucketLoad;
         computeClass.calculation();
         //输出
         outputStr = computeClass.simpleResultOutput().invertListStrsToStr();
@@ -118,16 +118,16 @@ public class GameManager432 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     {
         var CanvasTf = GameObject.Find("Canvas/MainContainer").transform;
         var srIF = CanvasTf.Find("ScrollRect2/Content/Input").GetComponent<InputField>();
-        var three = CanvasTf.Find("ScrollRect").gameObject;
-        var thisone = CanvasTf.Find("ScrollRect2").gameObject;
+        var scrollRect1 = CanvasTf.Find("ScrollRect").gameObject;
+        var scrollRect2 = CanvasTf.Find("ScrollRect2").gameObject;
         var calculateBtn = CanvasTf.Find("CalculateBtn").gameObject;
         var imageIMG = CanvasTf.Find("BottomContainer/Button/Image").GetComponent<Image>();
         // Switches between input mode and the expanded result view.
         if (mode == SceneMode.InputData)
         {
             mode = SceneMode.BigResultOutput;
-            three.SetActive(false);
-            thisone.SetActive(true);
+            scrollRect1.SetActive(false);
+            scrollRect2.SetActive(true);
             srIF.gameObject.SetActive(true);
             imageIMG.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ShrinkBtnImage");
             // Must run before resultOutput is read, since it creates and computes computeClass.
@@ -138,8 +138,8 @@ public class GameManager432 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         else
         {
             mode = SceneMode.InputData;
-            three.SetActive(true);
-            thisone.SetActive(false);
+            scrollRect1.SetActive(true);
+            scrollRect2.SetActive(false);
             srIF.gameObject.SetActive(false);
             imageIMG.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ExtendBtnImage");
             calculateBtnClicked();
@@ -188,7 +188,7 @@ public class GameManager432 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         XmlDocument doc = new XmlDocument();
         string dateStr = DateTime.Now.ToFileTime().ToString();
         Debug.Log(Application.persistentDataPath);
-        string dic = Application.persistentDataPath + "//" + currentName + "." + dateStr + ".xml";
+        string filePath = Application.persistentDataPath + "//" + currentName + "." + dateStr + ".xml";
 
         XmlElement ele = doc.CreateElement("SaveFile");
         ele.SetAttribute("FileName", fileName);
@@ -204,7 +204,7 @@ public class GameManager432 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
             ele.AppendChild(item.saveXmlElement(eleItem));
         }
 
-        doc.Save(dic);
+        doc.Save(filePath);
         new AlertContainer("文件保存成功");
     }
 
@@ -220,14 +220,14 @@ public class GameManager432 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         }
         XmlDocument doc = new XmlDocument();
         //加载文件
-        string dic = Application.persistentDataPath + fileName;
-        doc.Load(dic);
+        string filePath = Application.persistentDataPath + fileName;
+        doc.Load(filePath);
 
         XmlNodeList NodeList = (doc.SelectSingleNode("SaveFile")).ChildNodes;
         //由于每次是从同一个节点加载，此处仅适用于同一个节点的加载不适用于大项
-        int pos = NodeList.Count;
+        int count = NodeList.Count;
         // Child nodes are matched to fields by position, not by name.
-        for (int i = 0; i < pos; i++)
+        for (int i = 0; i < count; i++)
         {
             items[i].loadXmlNode(NodeList[i]);
         }
@@ -240,10 +240,10 @@ public class GameManager432 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     /// </summary>
     private void loadGameItemsInAlgorithm()
     {
-        BucketImpactLoad brakeLoad = new BucketImpactLoad();
-        items[0].value = brakeLoad.W.ToString();
-        items[1].value = brakeLoad.h.ToString();
-        items[2].value = brakeLoad.T.ToString();
+        BucketImpactLoad bucketLoad = new BucketImpactLoad();
+        items[0].value = bucketLoad.W.ToString();
+        items[1].value = bucketLoad.h.ToString();
+        items[2].value = bucketLoad.T.ToString();
     }
 }
 #endregion

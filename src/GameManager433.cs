@@ -97,18 +97,18 @@ public class GameManager433 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     public void calculateBtnClicked()
     {
         string outputStr = string.Empty;
-        PumpImpactLoad brakeLoad = new PumpImpactLoad();
+        PumpImpactLoad pumpLoad = new PumpImpactLoad();
         // One flag is shared by all five parses, so a single alert covers a format problem in any
         // field.
         bool flag = true;
-        brakeLoad.Q = items[0].value.invertStrToDouble(ref flag);
-        brakeLoad.density = items[1].value.invertStrToDouble(ref flag);
-        brakeLoad.b =  items[2].value.invertStrToDouble(ref flag);
-        brakeLoad.D = items[3].value.invertStrToDouble(ref flag);
-        brakeLoad.h = items[4].value.invertStrToDouble(ref flag);
+        pumpLoad.Q = items[0].value.invertStrToDouble(ref flag);
+        pumpLoad.density = items[1].value.invertStrToDouble(ref flag);
+        pumpLoad.b =  items[2].value.invertStrToDouble(ref flag);
+        pumpLoad.D = items[3].value.invertStrToDouble(ref flag);
+        pumpLoad.h = items[4].value.invertStrToDouble(ref flag);
         if (!flag)
             new AlertContainer("有数据格式错误\n自动处理为正常值", true);
-        computeClass = brakeLoad;
+        computeClass = pumpLoad;
         computeClass.calculation();
         //输出
         outputStr = computeClass.simpleResultOutput().invertListStrsToStr();
@@ -123,16 +123,16 @@ public class GameManager433 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     {
         var CanvasTf = GameObject.Find("Canvas/MainContainer").transform;
         var srIF = CanvasTf.Find("ScrollRect2/Content/Input").GetComponent<InputField>();
-        var three = CanvasTf.Find("ScrollRect").gameObject;
-        var thisone = CanvasTf.Find("ScrollRect2").gameObject;
+        var scrollRect1 = CanvasTf.Find("ScrollRect").gameObject;
+        var scrollRect2 = CanvasTf.Find("ScrollRect2").gameObject;
         var calculateBtn = CanvasTf.Find("CalculateBtn").gameObject;
         var imageIMG = CanvasTf.Find("BottomContainer/Button/Image").GetComponent<Image>();
         // Switches between input mode and the expanded result view.
         if (mode == SceneMode.InputData)
         {
             mode = SceneMode.BigResultOutput;
-            three.SetActive(false);
-            thisone.SetActive(true);
+            scrollRect1.SetActive(false);
+            scrollRect2.SetActive(true);
             srIF.gameObject.SetActive(true);
             imageIMG.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ShrinkBtnImage");
             // Must run before resultOutput is read, since it creates and computes computeClass.
@@ -143,8 +143,8 @@ public class GameManager433 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         else
         {
             mode = SceneMode.InputData;
-            three.SetActive(true);
-            thisone.SetActive(false);
+            scrollRect1.SetActive(true);
+            scrollRect2.SetActive(false);
             srIF.gameObject.SetActive(false);
             imageIMG.sprite = StaticFunctions.getSpriteInResources("Pics/UIPics/ExtendBtnImage");
             calculateBtnClicked();
@@ -192,7 +192,7 @@ public class GameManager433 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         XmlDocument doc = new XmlDocument();
         string dateStr = DateTime.Now.ToFileTime().ToString();
         Debug.Log(Application.persistentDataPath);
-        string dic = Application.persistentDataPath + "//" + currentName + "." + dateStr + ".xml";
+        string filePath = Application.persistentDataPath + "//" + currentName + "." + dateStr + ".xml";
 
         XmlElement ele = doc.CreateElement("SaveFile");
         ele.SetAttribute("FileName", fileName);
@@ -208,7 +208,7 @@ public class GameManager433 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
             ele.AppendChild(item.saveXmlElement(eleItem));
         }
 
-        doc.Save(dic);
+        doc.Save(filePath);
         new AlertContainer("文件保存成功");
     }
 
@@ -224,14 +224,14 @@ public class GameManager433 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
         }
         XmlDocument doc = new XmlDocument();
         //加载文件
-        string dic = Application.persistentDataPath + fileName;
-        doc.Load(dic);
+        string filePath = Application.persistentDataPath + fileName;
+        doc.Load(filePath);
 
         XmlNodeList NodeList = (doc.SelectSingleNode("SaveFile")).ChildNodes;
         //由于每次是从同一个节点加载，此处仅适用于同一个节点的加载不适用于大项
-        int pos = NodeList.Count;
+        int count = NodeList.Count;
         // Child nodes are matched to fields by position, not by name.
-        for (int i = 0; i < pos; i++)
+        for (int i = 0; i < count; i++)
         {
             items[i].loadXmlNode(NodeList[i]);
         }
@@ -244,12 +244,12 @@ public class GameManager433 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, I
     /// </summary>
     private void loadGameItemsInAlgorithm()
     {
-        PumpImpactLoad brakeLoad = new PumpImpactLoad();
-        items[0].value = brakeLoad.Q.ToString();
-        items[1].value = brakeLoad.density.ToString();
-        items[2].value = brakeLoad.b.ToString();
-        items[3].value = brakeLoad.D.ToString();
-        items[4].value = brakeLoad.h.ToString();
+        PumpImpactLoad pumpLoad = new PumpImpactLoad();
+        items[0].value = pumpLoad.Q.ToString();
+        items[1].value = pumpLoad.density.ToString();
+        items[2].value = pumpLoad.b.ToString();
+        items[3].value = pumpLoad.D.ToString();
+        items[4].value = pumpLoad.h.ToString();
     }
 }
 #endregion

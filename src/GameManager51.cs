@@ -141,7 +141,7 @@ public class GameManager51 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, IS
     {
         XmlDocument doc = new XmlDocument();
         string dateStr = DateTime.Now.ToFileTime().ToString();
-        string dic = Application.persistentDataPath + "//" + currentName + "." + dateStr + ".xml";
+        string filePath = Application.persistentDataPath + "//" + currentName + "." + dateStr + ".xml";
 
         XmlElement ele = doc.CreateElement("SaveFile");
         ele.SetAttribute("FileName", items[0].value);
@@ -153,7 +153,7 @@ public class GameManager51 : MonoBehaviour, IReturnCtrl, IHelpCtrl, ISetCtrl, IS
         doc.AppendChild(ele);
 
 
-        doc.Save(dic);
+        doc.Save(filePath);
         new AlertContainer("收藏成功\n可在收藏栏中快速进入");
     }
 

@@ -404,16 +404,16 @@ public class GameManager621 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     /// </summary>
     private void loadGameItemsInAlgorithm()
     {
-        EqaulStrengthForRS specialObj = new EqaulStrengthForRS();
-        items[0].value = specialObj.d1 + string.Empty;
-        items[1].value = specialObj.n1 + string.Empty;
-        items[3].value = specialObj.fy1 + string.Empty;
-        items[5].value = specialObj.d2 + string.Empty;
-        items[6].value = specialObj.n2 + string.Empty;
-        items[8].value = specialObj.fy2 + string.Empty;
-        items[9].value = specialObj.d3 + string.Empty;
-        items[10].value = specialObj.n3 + string.Empty;
-        items[12].value = specialObj.fy3 + string.Empty;
+        EqaulStrengthForRS defaults = new EqaulStrengthForRS();
+        items[0].value = defaults.d1 + string.Empty;
+        items[1].value = defaults.n1 + string.Empty;
+        items[3].value = defaults.fy1 + string.Empty;
+        items[5].value = defaults.d2 + string.Empty;
+        items[6].value = defaults.n2 + string.Empty;
+        items[8].value = defaults.fy2 + string.Empty;
+        items[9].value = defaults.d3 + string.Empty;
+        items[10].value = defaults.n3 + string.Empty;
+        items[12].value = defaults.fy3 + string.Empty;
 
         // Index 1 hides the custom strength fields and the third-bar group to match the default
         // selections.

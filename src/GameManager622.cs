@@ -270,11 +270,11 @@ public class GameManager622 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     /// </summary>
     private void loadGameItemsInAlgorithm()
     {
-        EqaulAreaForRS specialObj = new EqaulAreaForRS();
-        items[0].value = specialObj.d1 + string.Empty;
-        items[1].value = specialObj.n1 + string.Empty;
-        items[2].value = specialObj.d2 + string.Empty;
-        items[3].value = specialObj.n2 + string.Empty;
+        EqaulAreaForRS defaults = new EqaulAreaForRS();
+        items[0].value = defaults.d1 + string.Empty;
+        items[1].value = defaults.n1 + string.Empty;
+        items[2].value = defaults.d2 + string.Empty;
+        items[3].value = defaults.n2 + string.Empty;
 
     }
     #endregion

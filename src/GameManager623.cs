@@ -301,12 +301,12 @@ public class GameManager623 : MonoBehaviour,IReturnCtrl,IHelpCtrl,ISetCtrl,ISave
     /// </summary>
     private void loadGameItemsInAlgorithm()
     {
-        SpacingForRS specialObj = new SpacingForRS();
-        items[0].value = specialObj.d1 + string.Empty;
-        items[1].value = specialObj.s1 + string.Empty;
-        items[3].value = specialObj.fy1 + string.Empty;
-        items[4].value = specialObj.d2 + string.Empty;
-        items[6].value = specialObj.fy2 + string.Empty;
+        SpacingForRS defaults = new SpacingForRS();
+        items[0].value = defaults.d1 + string.Empty;
+        items[1].value = defaults.s1 + string.Empty;
+        items[3].value = defaults.fy1 + string.Empty;
+        items[4].value = defaults.d2 + string.Empty;
+        items[6].value = defaults.fy2 + string.Empty;
         // Index 1 is not UserDefine, so both custom strength inputs start hidden.
         dropdowns1Changed(1);
         dropdowns2Changed(1);

@@ -308,10 +308,10 @@ public class GameManager631 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
     /// </summary>
     void loadGameItemsInAlgorithm()
     {
-        ReinforcementBasicAnchorageLength tunnel = new ReinforcementBasicAnchorageLength();
-        items[0].value = tunnel.d.ToString();
-        items[3].value = tunnel.fy.ToString();
-        items[5].value = tunnel.ft.ToString();
+        ReinforcementBasicAnchorageLength defaults = new ReinforcementBasicAnchorageLength();
+        items[0].value = defaults.d.ToString();
+        items[3].value = defaults.fy.ToString();
+        items[5].value = defaults.ft.ToString();
         dropdowns2Changed(1);
         dropdowns3Changed(2);
     }

@@ -321,11 +321,11 @@ public class GameManager632 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
     /// </summary>
     void loadGameItemsInAlgorithm()
     {
-        ReinforementAnchorageLength tunnel = new ReinforementAnchorageLength();
-        items[0].value = tunnel.d.ToString();
-        items[3].value = tunnel.fy.ToString();
-        items[5].value = tunnel.ft.ToString();
-        items[9].value = tunnel.c.ToString();
+        ReinforementAnchorageLength defaults = new ReinforementAnchorageLength();
+        items[0].value = defaults.d.ToString();
+        items[3].value = defaults.fy.ToString();
+        items[5].value = defaults.ft.ToString();
+        items[9].value = defaults.c.ToString();
         dropdowns2Changed(1);
         dropdowns3Changed(2);
         dropdowns6Changed(1);

@@ -321,12 +321,12 @@ public class GameManager633 : MonoBehaviour, IReturnCtrl, ISaveCtrl, IHelpCtrl, 
     /// </summary>
     void loadGameItemsInAlgorithm()
     {
-        Algorithm.ReinforementJointLapLength tunnel = new Algorithm.ReinforementJointLapLength();
-        items[0].value = tunnel.d.ToString();
-        items[1].value = tunnel.percentageArea.ToString();
-        items[4].value = tunnel.fy.ToString();
-        items[6].value = tunnel.ft.ToString();
-        items[10].value = tunnel.c.ToString();
+        Algorithm.ReinforementJointLapLength defaults = new Algorithm.ReinforementJointLapLength();
+        items[0].value = defaults.d.ToString();
+        items[1].value = defaults.percentageArea.ToString();
+        items[4].value = defaults.fy.ToString();
+        items[6].value = defaults.ft.ToString();
+        items[10].value = defaults.c.ToString();
         dropdowns2Changed(1);
         dropdowns3Changed(2);
         dropdowns6Changed(1);

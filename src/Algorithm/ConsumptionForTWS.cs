@@ -47,33 +47,33 @@ namespace Algorithm
 
         public override void calculation()
         {
-            double num = 0;
+            double sum = 0;
             foreach (var item in nums1)
             {
                 double[] numsOfItem = item.nums;
                 // Each entry needs at least three numbers and a nonzero third one. An empty list
                 // leaves q1 at 0.
-                num += numsOfItem[0] * numsOfItem[1] / numsOfItem[2] / t;
+                sum += numsOfItem[0] * numsOfItem[1] / numsOfItem[2] / t;
             }
-            q1 = K1 * num * K2 / 28800;
+            q1 = K1 * sum * K2 / 28800;
 
-            num = 0;
+            sum = 0;
             foreach (var item in nums2)
             {
                 double[] numsOfItem = item.nums;
                 // Only the first two numbers of each entry are used here.
-                num += numsOfItem[0] * numsOfItem[1];
+                sum += numsOfItem[0] * numsOfItem[1];
             }
-            q2 = K1 * num * K3 / 28800;
+            q2 = K1 * sum * K3 / 28800;
             // The defaults give 300×30×1.3/1.5/28800 ≈ 0.271.
             q3 = P1 * N3 * K4 / t / 28800;
             // Unlike q3, this is not divided by t. The defaults give 200×110×2/86400 ≈ 0.509.
             q4 = P2 * N4 * K5 / 86400;
 
-            num = q1 + q2 + q3 + q4;
+            sum = q1 + q2 + q3 + q4;
             // A tie goes to this branch. Both outputs branch on is1To4Small, so calculation must
             // run before either output.
-            if (num <= q5)
+            if (sum <= q5)
             {
                 is1To4Small = true;
                 if (isSmall)
@@ -84,13 +84,13 @@ namespace Algorithm
                 else
                 {
                     // Example: q5 = 10 with q1 to q4 summing to 4 gives (10 + 2) × 1.1 = 13.2.
-                    Q = (q5 + 0.5 * num) * K6;
+                    Q = (q5 + 0.5 * sum) * K6;
                 }
             }
             else
             {
                 is1To4Small = false;
-                Q = num * K6;
+                Q = sum * K6;
             }
         }
 
