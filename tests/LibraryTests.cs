@@ -227,7 +227,7 @@ namespace Tests
 
         // HRB400/C80, a = 0.14: 0.14*360/2.22 = 22.70 -> 23d (d <= 25, no 1.1; None -> x1)
         [Theory]
-        [InlineData(10, "=230mm≥200mm")] // la = 230: above 200, below the old 250 threshold
+        [InlineData(10, "=230mm≥200mm")] // la = 230: just above the 200mm limit
         [InlineData(8, "=184mm＜200mm")]  // la = 184
         public void AnchorageLength_200mmRule(double d, string line)
         {

@@ -5,7 +5,7 @@ namespace Tests
     /// <summary>
     /// 213 导管漏斗 — piling (221–223) — slurry walls (231–233), each opened from the menu.
     /// </summary>
-    public class Screens2Tests : HostTests
+    public class Screens213To233Tests : HostTests
     {
         [Fact]
         public void Screen213_ElevateHeight_WarnsBelow3m()

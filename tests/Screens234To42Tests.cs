@@ -5,7 +5,7 @@ namespace Tests
     /// <summary>
     /// 234, 235, 31, 32, 33, 41, 42: open from the menu, own values, calculate, check by hand.
     /// </summary>
-    public class Screens3Tests : HostTests
+    public class Screens234To42Tests : HostTests
     {
         [Fact]
         public void Screen234_DiggingSpeed()
