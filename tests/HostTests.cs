@@ -67,6 +67,22 @@ namespace Tests
             return GameObject.Find("Canvas/MainContainer/ScrollRect2/Content/Input").GetComponent<InputField>().text;
         }
 
+        /// <summary>
+        /// Opens a screen for paid accounts while unpaid: calculate and extend open the purchase
+        /// window and compute nothing; its close button takes the user back each time.
+        /// </summary>
+        protected static void assertPurchaseGate(string id)
+        {
+            run("tap Content/" + id, "tap CalculateBtn");
+            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
+            Assert.Equal(string.Empty, result());
+            run("tap PurchaseWindow/CloseBtn");
+            string screen = run("tap BottomContainer/Button");
+            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
+            Assert.DoesNotContain("Exception", screen);
+            run("tap PurchaseWindow/CloseBtn", "tap BottomContainer/Button", "tap PurchaseWindow/CloseBtn");
+        }
+
         protected static bool shown(int row)
         {
             return GameObject.Find("Canvas/MainContainer/ScrollRect/Content/" + row) != null;

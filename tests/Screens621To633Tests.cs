@@ -1,5 +1,4 @@
 using InterfaceClass;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -112,14 +111,7 @@ namespace Tests
         [Fact]
         public void Unpaid_ShowsPurchaseWindow_PaidGivesSeismicAnchorage()
         {
-            run("tap Content/632", "tap CalculateBtn");
-            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
-            Assert.Equal(string.Empty, result());
-            run("tap PurchaseWindow/CloseBtn");
-            string screen = run("tap BottomContainer/Button");
-            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
-            Assert.DoesNotContain("Exception", screen);
-            run("tap PurchaseWindow/CloseBtn", "tap BottomContainer/Button", "tap PurchaseWindow/CloseBtn");
+            assertPurchaseGate("632");
 
             SettingParas.isSeniorAccount = true;
             run("pick Content/1 1", "pick Content/2 2", "pick Content/4 14", "pick Content/6 0", "pick Content/8 0");
@@ -143,14 +135,7 @@ namespace Tests
         [Fact]
         public void Unpaid_ShowsPurchaseWindow_PaidGivesLapLength()
         {
-            run("tap Content/633", "tap CalculateBtn");
-            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
-            Assert.Equal(string.Empty, result());
-            run("tap PurchaseWindow/CloseBtn");
-            string screen = run("tap BottomContainer/Button");
-            Assert.NotNull(GameObject.Find("Canvas/PurchaseWindow"));
-            Assert.DoesNotContain("Exception", screen);
-            run("tap PurchaseWindow/CloseBtn", "tap BottomContainer/Button", "tap PurchaseWindow/CloseBtn");
+            assertPurchaseGate("633");
 
             SettingParas.isSeniorAccount = true;
             run("pick Content/2 2", "pick Content/3 4", "pick Content/5 4", "pick Content/8 0");
